@@ -116,9 +116,9 @@ public class SmoothFollowOld : MonoBehaviour
                     if (currentTouch.phase == TouchPhase.Moved)
                     {
                         distX = (int)(touch1.x);
-                        calcX = (int)(Input.mousePosition.x);
+                        calcX = (int)(currentTouch.position.x);
                         distY = (int)(touch2.y);
-                        calcY = (int)(Input.mousePosition.y);
+                        calcY = (int)(currentTouch.position.y);
                         angle_offsetX += ((calcX - distX) / 2);
                         height_offsetY += ((calcY - distY) / 20f);
                         if (!(height_offsetY >= 0))

@@ -8,6 +8,7 @@ public class TimedObjectDestructor : MonoBehaviour
     public bool detachChildren;
     public virtual void Awake()
     {
+        Invoke("DestroyNow", timeOut);
     }
 
     public virtual void DestroyNow()
