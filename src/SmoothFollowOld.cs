@@ -176,14 +176,12 @@ public class SmoothFollowOld : MonoBehaviour
 
     public virtual float getX(float valX)
     {
-        float tempMaxVal = (valX / 800 * 100);
-        return ((tempMaxVal / 100) * Screen.width);
+        return valX / 800 * 100 / 100 * Screen.width;
     }
 
     public virtual float getY(float valY)
     {
-        float tempMaxVal = (valY / 480 * 100);
-        return ((tempMaxVal / 100) * Screen.height);
+        return valY / 480 * 100 / 100 * Screen.height;
     }
 
     public virtual void Main()
