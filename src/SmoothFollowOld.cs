@@ -162,8 +162,7 @@ public class SmoothFollowOld : MonoBehaviour
         target = tempObj.transform;
         transform.position = target.position;
         transform.position -= currentRotation * Vector3.forward * distance;
-        Vector3 temp1;
-        temp1 = transform.position;
+        Vector3 temp1 = transform.position;
         // Height alone is damped separately; x and z come from the target position and damped yaw.
         temp1.y = currentHeight;
         transform.position = temp1;
