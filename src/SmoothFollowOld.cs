@@ -45,8 +45,8 @@ public class SmoothFollowOld : MonoBehaviour
     public virtual void Update()
     {
         height += 0.01f;
-        int distX;
-        int distY;
+        int lastX;
+        int lastY;
         int calcX;
         int calcY;
         if (platform == 0)
@@ -65,16 +65,16 @@ public class SmoothFollowOld : MonoBehaviour
 
                 if (Input.GetMouseButton(0))
                 {
-                    distX = (int)(touch1.x);
+                    lastX = (int)(touch1.x);
                     calcX = (int)(Input.mousePosition.x);
-                    distY = (int)(touch2.y);
+                    lastY = (int)(touch2.y);
                     calcY = (int)(Input.mousePosition.y);
                     // Integer division truncates: a 5-pixel move adds 2 degrees, and a 1-pixel
                     // move adds nothing.
-                    angle_offsetX += ((calcX - distX) / 2);
+                    angle_offsetX += ((calcX - lastX) / 2);
                     // A 40-pixel vertical drag shifts the height offset by 2; it is then clamped
                     // to 0..4.5.
-                    height_offsetY -= ((calcY - distY) / 20f);
+                    height_offsetY -= ((calcY - lastY) / 20f);
                     if (!(height_offsetY >= 0))
                         height_offsetY = 0;
 
@@ -114,12 +114,12 @@ public class SmoothFollowOld : MonoBehaviour
 
                     if (currentTouch.phase == TouchPhase.Moved)
                     {
-                        distX = (int)(touch1.x);
+                        lastX = (int)(touch1.x);
                         calcX = (int)(currentTouch.position.x);
-                        distY = (int)(touch2.y);
+                        lastY = (int)(touch2.y);
                         calcY = (int)(currentTouch.position.y);
-                        angle_offsetX += ((calcX - distX) / 2);
-                        height_offsetY += ((calcY - distY) / 20f);
+                        angle_offsetX += ((calcX - lastX) / 2);
+                        height_offsetY += ((calcY - lastY) / 20f);
                         if (!(height_offsetY >= 0))
                             height_offsetY = 0;
 
