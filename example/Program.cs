@@ -26,12 +26,9 @@ while ((line = Console.ReadLine()) != null)
         case "drag":
         case "release":
             var phase = w[0] == "press" ? TouchPhase.Began : w[0] == "drag" ? TouchPhase.Moved : TouchPhase.Ended;
-            if (a[0] == 0)
-            {
-                Input.mousePosition = new Vector3(n[0], n[1], 0);
-                Input.mouseHeld = phase != TouchPhase.Ended;
-            }
-            else
+            Input.mousePosition = new Vector3(n[0], n[1], 0);
+            Input.mouseHeld = phase != TouchPhase.Ended;
+            if (Application.isMobilePlatform)
                 Input.touches = new[] { new Touch { position = new Vector2(n[0], n[1]), phase = phase } };
             break;
         case "wait":

@@ -28,6 +28,8 @@ public class SmoothFollowOld : MonoBehaviour
     {
         // Platform value 0 reads the mouse; every other platform reads touches.
         platform = (int)Application.platform;
+        if (!Application.isMobilePlatform)
+            platform = 0;
         // Rects are laid out for 800x480 and scaled; on a 1600-wide screen, getX(290) gives 580.
         rect1 = new Rect(getX(0), getY(200), getX(290), getY(280));
         rect2 = new Rect(getX(570), getY(340), getX(260), getY(140));
@@ -119,7 +121,7 @@ public class SmoothFollowOld : MonoBehaviour
                         lastY = (int)(touch2.y);
                         calcY = (int)(currentTouch.position.y);
                         angle_offsetX += ((calcX - lastX) / 2);
-                        height_offsetY += ((calcY - lastY) / 20f);
+                        height_offsetY -= ((calcY - lastY) / 20f);
                         if (!(height_offsetY >= 0))
                             height_offsetY = 0;
 
@@ -158,8 +160,10 @@ public class SmoothFollowOld : MonoBehaviour
         currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
         // The target is replaced every frame by the object tagged "Truck"; the wanted angle and
         // height above still came from the previous target.
+        // With no such object, the target stays.
         tempObj = GameObject.FindGameObjectWithTag("Truck");
-        target = tempObj.transform;
+        if (tempObj)
+            target = tempObj.transform;
         transform.position = target.position;
         transform.position -= currentRotation * Vector3.forward * distance;
         Vector3 temp1 = transform.position;

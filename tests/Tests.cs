@@ -69,7 +69,7 @@ public class Tests
     [Fact]
     public void MouseDragOrbitsByHalfItsPixelsAndATwentiethOfItsHeight()
     {
-        Scene(0, 800, 480);
+        Scene(7, 800, 480);
         Mouse(400, 100, true);
         Mouse(405, 100, true);
         AssertOrbit(2, 4.5f);
@@ -107,14 +107,14 @@ public class Tests
     [Fact]
     public void OneFingerDragOrbitsAndTwoFingersDoNot()
     {
-        Scene(1, 800, 480);
+        Scene(8, 800, 480);
         Input.mousePosition = new Vector3(50, 50, 0);
         Finger(400, 100, TouchPhase.Began);
-        Finger(405, 60, TouchPhase.Moved);
+        Finger(405, 140, TouchPhase.Moved);
         AssertOrbit(2, 3);
-        Finger(405, 160, TouchPhase.Moved);
+        Finger(405, 40, TouchPhase.Moved);
         AssertOrbit(2, 4.5f);
-        Finger(405, 0, TouchPhase.Moved);
+        Finger(405, 200, TouchPhase.Moved);
         AssertOrbit(2, 0);
         Finger(465, 100, TouchPhase.Moved, 2);
         AssertOrbit(2, 0);

@@ -66,6 +66,7 @@ namespace UnityEngine
     public static class Application
     {
         public static int platform;
+        public static bool isMobilePlatform => platform is 8 or 11;
     }
 
     public enum TouchPhase { Began, Moved, Ended }
